@@ -1,0 +1,14 @@
+/*
+ * Kick wraps the context in InteractionRequestEventArgs and raises Raised; with no subscribers,
+ * nothing happens.
+ */
+using System;
+
+namespace CameraDiscoveryTool.Interactions;
+
+public class MyInteractionRequest
+{
+    public event EventHandler? Raised;
+
+    public void Kick(IContext context) => Raised?.Invoke(this, new InteractionRequestEventArgs(context));
+}
