@@ -148,13 +148,13 @@ public partial class CameraListViewModel : BindableBase {
     private void OnCameraInfoListChanged() {
         // Noise, and any value not listed here, leaves the collection unchanged.
         switch (_discoveryStore.GetState().CameraInfoList.ChangeType) {
-            case ChangeType.Init:
+            case ChangeType.Initial:
                 ReflectClear();
                 break;
-            case ChangeType.Added:
+            case ChangeType.Increased:
                 ReflectAdded();
                 break;
-            case ChangeType.Updated:
+            case ChangeType.ValueChanged:
                 ReflectUpdated();
                 break;
             case ChangeType.Noise:
@@ -163,7 +163,7 @@ public partial class CameraListViewModel : BindableBase {
     }
 
     /// <summary>
-    /// After Init the view list is empty, and cameras return through later Added changes.
+    /// After Initial the view list is empty, and cameras return through later Increased changes.
     /// </summary>
     private void ReflectClear() {
         lock (_forExclusion) {
@@ -173,7 +173,7 @@ public partial class CameraListViewModel : BindableBase {
 
     private void ReflectAdded() {
         lock (_forExclusion) {
-            // MAC address is the identity of a camera, so repeated Added notifications do not
+            // MAC address is the identity of a camera, so repeated Increased notifications do not
             // create duplicate rows. ToList fixes the set of new items before Add changes the
             // collection that the filter reads.
             foreach (var item in _discoveryStore.GetState().CameraInfoList.Entity.Where(c => !CameraInfoList.Any(v => v.MacAddress == c.MacAddress)).ToList()) {
