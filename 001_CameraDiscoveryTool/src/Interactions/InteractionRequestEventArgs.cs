@@ -7,7 +7,7 @@ namespace CameraDiscoveryTool.Interactions;
 
 public class InteractionRequestEventArgs : EventArgs
 {
-    public InteractionRequestEventArgs(IContext context) => Context = context;
+    public InteractionRequestEventArgs(IContext? context) => Context = context;
 
-    public IContext Context { get; private set; }
+    public IContext? Context { get; private set; }
 }

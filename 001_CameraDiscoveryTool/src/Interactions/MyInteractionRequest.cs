@@ -10,5 +10,5 @@ public class MyInteractionRequest
 {
     public event EventHandler? Raised;
 
-    public void Kick(IContext context) => Raised?.Invoke(this, new InteractionRequestEventArgs(context));
+    public void Kick(IContext? context = null) => Raised?.Invoke(this, new InteractionRequestEventArgs(context));
 }
