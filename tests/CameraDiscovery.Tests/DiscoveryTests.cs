@@ -27,6 +27,9 @@ public class DiscoveryTests
     [Fact]
     public async Task FindsTargetCamerasAndProbesTheirAddresses()
     {
+        // Each probe blocks a pool thread until its answer comes; on two cores the pool grows too
+        // slowly for six cameras to be probed within the window, as a desktop's larger pool does.
+        ThreadPool.SetMinThreads(16, 16);
         using var ptz = Start($"macaddress=00:1a:2b:3c:4d:01 model=Model-A vender={Vendor} ser=S1 device=camera type=ptz http_port=8081",
             IPAddress.Loopback, IPAddress.IPv6Loopback, IPAddress.Parse("169.254.10.1"));
         using var httpsDown = Start($"macaddress=001A2B3C4D02 model=Model-B vender={Vendor} ser=S2 https_port=8443 http_port=8082", Loopback4);
@@ -35,6 +38,8 @@ public class DiscoveryTests
         using var controller = Start($"macaddress=00:1a:2b:3c:4d:05 model=Model-E vender={Vendor} device=controller http_port=8085", Loopback4);
         using var noPort = Start($"macaddress=00:1a:2b:3c:4d:06 model=Model-F vender={Vendor}", Loopback4);
 
+        // As on the tool's UI thread, the middleware posts probe results to the context current
+        // where it is made.
         SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
         var store = new Store<DiscoveryState>(new Reducer().Reduce, new DiscoveryState(), new DiscoveryMiddleware().DiscoveryCamera);
         store.Dispatch(new FindCameraRequestAction());
