@@ -37,6 +37,7 @@ public class DiscoveryTests
         using var noMac = Start($"model=Model-D vender={Vendor} http_port=8084", Loopback4);
         using var controller = Start($"macaddress=00:1a:2b:3c:4d:05 model=Model-E vender={Vendor} device=controller http_port=8085", Loopback4);
         using var noPort = Start($"macaddress=00:1a:2b:3c:4d:06 model=Model-F vender={Vendor}", Loopback4);
+        using var noAddress = Start($"macaddress=00:1a:2b:3c:4d:07 model=Model-G vender={Vendor} http_port=8087");
 
         // As on the tool's UI thread, the middleware posts probe results to the context current
         // where it is made.
@@ -51,7 +52,7 @@ public class DiscoveryTests
         Assert.True(store.GetState().CanFind.Entity);
 
         var cameras = store.GetState().CameraInfoList.Entity.ToDictionary(c => c.ModelName);
-        Assert.Equal(["Model-A", "Model-B", "Model-E", "Model-F"], cameras.Keys.Order());
+        Assert.Equal(["Model-A", "Model-B", "Model-E", "Model-F", "Model-G"], cameras.Keys.Order());
 
         var found = cameras["Model-A"];
         Assert.Equal(("00-1a-2b-3c-4d-01", "S1", Device.Camera, CameraType.Ptz), (found.MacAddress, found.SerialNumber, found.Device, found.CameraType));
@@ -69,5 +70,6 @@ public class DiscoveryTests
         Assert.Equal(Device.Controller, cameras["Model-E"].Device);
         Assert.Null(cameras["Model-F"].HttpPort);
         Assert.True(cameras["Model-F"].IsIpv4Enabled);
+        Assert.Equal(("", false), (cameras["Model-G"].Ipv4Address, cameras["Model-G"].IsIpv4Enabled));
     }
 }
