@@ -8,7 +8,7 @@ using System.Net;
 using System.Threading;
 
 var addresses = args.Select(a => IPAddress.TryParse(a, out var address) ? address : null).OfType<IPAddress>().ToList();
-var txt = args.Where(a => a.Contains('=')).ToDictionary(a => a.Split('=', 2)[0], a => a.Split('=', 2)[1]);
+var txt = args.Where(a => a.Contains('=')).ToDictionary(a => a.Split('=', 2)[0], a => (string?)a.Split('=', 2)[1]);
 
 using var camera = new CameraStandIn.CameraStandIn(txt, addresses.Count > 0 ? addresses : null);
 System.Console.WriteLine($"Camera stand-in advertising {string.Join(' ', txt.Select(t => $"{t.Key}={t.Value}"))}");

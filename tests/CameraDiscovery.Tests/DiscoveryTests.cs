@@ -22,7 +22,7 @@ public class DiscoveryTests
     private static readonly IPAddress[] Loopback4 = [IPAddress.Loopback];
 
     private static Camera Start(string txt, params IPAddress[] addresses)
-        => new(txt.Split(' ').ToDictionary(t => t.Split('=')[0], t => t.Split('=')[1]), addresses);
+        => new(txt.Split(' ').ToDictionary(t => t.Split('=')[0], t => t.Split('=').ElementAtOrDefault(1)), addresses);
 
     [Fact]
     public async Task FindsTargetCamerasAndProbesTheirAddresses()
@@ -32,7 +32,7 @@ public class DiscoveryTests
         ThreadPool.SetMinThreads(16, 16);
         using var ptz = Start($"macaddress=00:1a:2b:3c:4d:01 model=Model-A vender={Vendor} ser=S1 device=camera type=ptz http_port=8081",
             IPAddress.Loopback, IPAddress.IPv6Loopback, IPAddress.Parse("169.254.10.1"));
-        using var httpsDown = Start($"macaddress=001A2B3C4D02 model=Model-B vender={Vendor} ser=S2 https_port=8443 http_port=8082", Loopback4);
+        using var httpsDown = Start($"macaddress=001A2B3C4D02 model=Model-B vender={Vendor} ser=S2 https_port=8443 http_port=8082 type", Loopback4);
         using var otherVendor = Start("macaddress=00:1a:2b:3c:4d:03 model=Model-C vender=other http_port=8083", Loopback4);
         using var noMac = Start($"model=Model-D vender={Vendor} http_port=8084", Loopback4);
         using var controller = Start($"macaddress=00:1a:2b:3c:4d:05 model=Model-E vender={Vendor} device=controller http_port=8085", Loopback4);

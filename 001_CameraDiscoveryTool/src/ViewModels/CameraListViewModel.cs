@@ -4,8 +4,8 @@
  * present by MAC address, or copies fresh field values onto existing entries. After adds and
  * updates, an IPv4 address that more than one MAC shares is disabled on every camera that has it.
  * A clicked address is turned into an HTTP or HTTPS URI from the matching camera's ports and
- * dispatched to the application store. One lock guards collection reads by WPF, and the other
- * serializes the handlers that change the list.
+ * dispatched to the application store. One lock guards collection reads by WPF against changes to
+ * the list, and the other serializes the handlers that change the list.
  */
 using CameraDiscoveryCore.Models.States;
 using CameraDiscoveryTool.Actions;
@@ -27,7 +27,8 @@ public partial class CameraListViewModel : BindableBase {
     private readonly IpV4Comparer _ipV4Comparer;
     /// <summary>
     /// Handed to EnableCollectionSynchronization so WPF takes this lock when its view reads the
-    /// list; every new collection instance must be registered with it again.
+    /// list, and held by every change to the list and by the address lookup; every new collection
+    /// instance must be registered with it again.
     /// </summary>
     private readonly object _forSynchronization = new object();    // 別スレッドからのリスト操作への排他制御用
     /// <summary>
@@ -79,7 +80,11 @@ public partial class CameraListViewModel : BindableBase {
         // Used when no camera matches or no usable port is found; with no port in the string, the
         // scheme's default of 80 applies.
         var targetUri = "http://" + uri.OriginalString;
-        var cameraInfo = CameraInfoList.FirstOrDefault(c => c.Ipv4Address == uri.OriginalString);
+        List<ObservableCameraInfo> cameraInfoList;
+        lock (_forSynchronization) {
+            cameraInfoList = CameraInfoList.ToList();
+        }
+        var cameraInfo = cameraInfoList.FirstOrDefault(c => c.Ipv4Address == uri.OriginalString);
         if (cameraInfo != null) {
             if (cameraInfo.IsIpv4HttpsEnabled && cameraInfo.HttpsPort is not null) {
                 targetUri = $"https://{uri.OriginalString}:{cameraInfo.HttpsPort}";
@@ -90,7 +95,7 @@ public partial class CameraListViewModel : BindableBase {
         }
         else {
             // Reached only when no camera has this IPv4 address.
-            cameraInfo = CameraInfoList.FirstOrDefault(c => c.Ipv6Address == uri.OriginalString);
+            cameraInfo = cameraInfoList.FirstOrDefault(c => c.Ipv6Address == uri.OriginalString);
             if (cameraInfo != null) {
                 if (cameraInfo.IsIpv6HttpsEnabled && cameraInfo.HttpsPort is not null) {
                     targetUri = $"https://[{uri.OriginalString}]:{cameraInfo.HttpsPort}";
@@ -105,7 +110,7 @@ public partial class CameraListViewModel : BindableBase {
                 }
             }
             else {
-                cameraInfo = CameraInfoList.FirstOrDefault(c => c.AutoIpAddress == uri.OriginalString);
+                cameraInfo = cameraInfoList.FirstOrDefault(c => c.AutoIpAddress == uri.OriginalString);
                 if (cameraInfo != null) {
                     if (cameraInfo.IsAutoIpHttpsEnabled && cameraInfo.HttpsPort is not null) {
                         targetUri = $"https://{uri.OriginalString}:{cameraInfo.HttpsPort}";
@@ -167,7 +172,9 @@ public partial class CameraListViewModel : BindableBase {
     /// </summary>
     private void ReflectClear() {
         lock (_forExclusion) {
-            CameraInfoList.Clear();
+            lock (_forSynchronization) {
+                CameraInfoList.Clear();
+            }
         }
     }
 
@@ -177,7 +184,9 @@ public partial class CameraListViewModel : BindableBase {
             // create duplicate rows. ToList fixes the set of new items before Add changes the
             // collection that the filter reads.
             foreach (var item in _discoveryStore.GetState().CameraInfoList.Entity.Where(c => !CameraInfoList.Any(v => v.MacAddress == c.MacAddress)).ToList()) {
-                CameraInfoList.Add(new ObservableCameraInfo(item, OnAddressClicked));
+                lock (_forSynchronization) {
+                    CameraInfoList.Add(new ObservableCameraInfo(item, OnAddressClicked));
+                }
             }
         }
         // Called after this lock is released, but it takes the same lock itself.

@@ -94,14 +94,15 @@ public class DiscoveryMiddleware
 
     /// <summary>
     /// Returns the trimmed text after the first '=' of the first TXT string that starts with key,
-    /// or null when no string does. Matching is by prefix, so key "ser" takes the first string that
-    /// begins with those letters. Example: "http_port=8080" with key "http_port" gives "8080".
+    /// or null when no string does or that string has no '='. Matching is by prefix, so key "ser"
+    /// takes the first string that begins with those letters. Example: "http_port=8080" with key
+    /// "http_port" gives "8080".
     /// </summary>
     private string? GetKeyData(TXTRecord record, string key)
     {
         return record.Strings.FirstOrDefault(
                 s => s.StartsWith(key, StringComparison.CurrentCulture)
-        )?.Split('=')[1].Trim();
+        )?.Split('=').ElementAtOrDefault(1)?.Trim();
     }
 
     /// <summary>

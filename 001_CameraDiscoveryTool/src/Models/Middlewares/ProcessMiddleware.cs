@@ -21,7 +21,7 @@ public static class ProcessMiddleware
             if (action is StartingProcessRequestedAction request)
             {
                 var startInfo = new ProcessStartInfo(request.Uri.OriginalString) { UseShellExecute = true };
-                Process.Start(startInfo);
+                Process.Start(startInfo)?.Dispose();
 
                 return action;
             }
