@@ -32,6 +32,7 @@ public class DiscoveryTests
         ThreadPool.SetMinThreads(16, 16);
         using var ptz = Start($"macaddress=00:1a:2b:3c:4d:01 model=Model-A vender={Vendor} ser=S1 device=camera type=ptz http_port=8081",
             IPAddress.Loopback, IPAddress.IPv6Loopback, IPAddress.Parse("169.254.10.1"));
+        // Model-B also advertises a flag-only TXT string, "type" with no '='.
         using var httpsDown = Start($"macaddress=001A2B3C4D02 model=Model-B vender={Vendor} ser=S2 https_port=8443 http_port=8082 type", Loopback4);
         using var otherVendor = Start("macaddress=00:1a:2b:3c:4d:03 model=Model-C vender=other http_port=8083", Loopback4);
         using var noMac = Start($"model=Model-D vender={Vendor} http_port=8084", Loopback4);
