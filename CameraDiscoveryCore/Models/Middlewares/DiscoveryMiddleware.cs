@@ -305,7 +305,7 @@ public class DiscoveryMiddleware
         uint? httpPort = null;
         uint? httpsPort = null;
 
-        if ((ResourceRecord?)record is not null)
+        if (record is not null)
         {
             macAddress = FormatMacAddress(GetKeyData(record, "macaddress"));
             serialNumber = GetKeyData(record, "ser") ?? string.Empty;
@@ -326,7 +326,7 @@ public class DiscoveryMiddleware
             }
         }
 
-        var camera = new DiscoveredCameraInfo
+        return new DiscoveredCameraInfo
         {
             MacAddress = macAddress,
             Ipv4Address = ipAddr4 ?? string.Empty,
@@ -342,8 +342,6 @@ public class DiscoveryMiddleware
             IsIpv6Enabled = false,
             IsAutoIpEnabled = false
         };
-
-        return camera;
     }
 
     /// <summary>
@@ -394,7 +392,7 @@ public class DiscoveryMiddleware
             var pattern = new Regex("[0-9a-f]{2}", RegexOptions.IgnoreCase);
             return string.Join(
                 "-",
-                pattern.Matches(mac).Cast<Match>().Select(f => f.Value)
+                pattern.Matches(mac).Select(f => f.Value)
             );
         }
 
