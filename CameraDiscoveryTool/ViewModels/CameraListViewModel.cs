@@ -245,6 +245,6 @@ public class IpV4Comparer : IComparer<string> {
     }
 
     private uint ConvertIPv4StringToUInt32(string ipString) {
-        return BitConverter.ToUInt32([.. System.Net.IPAddress.Parse(ipString).GetAddressBytes().Reverse().ToArray()]);
+        return BitConverter.ToUInt32([.. System.Net.IPAddress.Parse(ipString).GetAddressBytes().Reverse()]);
     }
 }
