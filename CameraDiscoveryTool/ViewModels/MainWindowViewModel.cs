@@ -69,10 +69,10 @@ public class MainWindowViewModel : BindableBase {
             CloseRequest.Kick();
         });
 
-    private DelegateCommand? _onAboutMenuClicked;
+    private DelegateCommand? _onVersionMenuClicked;
 
     public DelegateCommand OnVersionMenuClicked =>
-        _onAboutMenuClicked ??= new DelegateCommand(() => {
+        _onVersionMenuClicked ??= new DelegateCommand(() => {
             // Passes no parameters, and the empty callback discards the dialog result.
             _dialogService.ShowDialog(
                 "VersionInfo",
